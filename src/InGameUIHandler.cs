@@ -560,7 +560,7 @@ public class InGameUIHandler : MonoBehaviour
     private void SetPlusButtonState(bool Visibility)
     {
         obj_PlusButton.SetActive(Visibility);
-        obj_PlusButton.transform.parent.GetComponent<ButtonClickAnimation>().enabled = Visibility;
+        obj_PlusButton.transform.parent.GetComponent<UIButtonClickAnimation>().enabled = Visibility;
     }
 
     IEnumerator ShowShopPage(float delay = 0.0f)

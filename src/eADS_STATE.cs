@@ -1,0 +1,8 @@
+public enum eADS_STATE
+{
+    Menu,
+    Upgrades,
+    GamePlay,
+    ResumePage,
+    LevelFailed
+}

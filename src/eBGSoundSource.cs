@@ -1,0 +1,6 @@
+public enum eBGSoundSource
+{
+    Menu,
+    GamePlay,
+    NOSound
+}

@@ -1,0 +1,6 @@
+public enum eCONTROLS
+{
+    None,
+    Steering,
+    Button
+}

@@ -1,0 +1,6 @@
+public enum eDEVICEQUALITY
+{
+    Low,
+    Medium,
+    HighEnd
+}

@@ -1,0 +1,10 @@
+public enum eEffectSoundSource
+{
+    Button,
+    LevelFail,
+    LevelFailResume,
+    LevelComplete,
+    ArrowHit,
+    ArrowPull,
+    ArrowRelease
+}

@@ -1,0 +1,13 @@
+public enum eGameState
+{
+    None,
+    VehicleSelection,
+    GamePlay,
+    Pause,
+    LevelWin,
+    LevelFailed,
+    Shop,
+    FreeCash,
+    Rate,
+    Share
+}

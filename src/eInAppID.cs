@@ -1,0 +1,7 @@
+public enum eInAppID
+{
+    NoAds,
+    AllLevels,
+    AllVehicles,
+    All
+}

@@ -1,0 +1,5 @@
+public enum eMODE
+{
+    Levels,
+    FreeRoam
+}
