@@ -846,6 +846,7 @@ public class InGameUIHandler : MonoBehaviour
 
     void ChangeAirTimeRewards(int Val)
     {
+        txt_AirTimeRewards.text = "" + Val;
     }
     void ChangeLevelRewards(int Val)
     {
@@ -861,6 +862,7 @@ public class InGameUIHandler : MonoBehaviour
     }
     void ChangeAirTimeRewards_LF(int Val)
     {
+        txt_AirTimeRewards_LF.text = "" + Val;
     }
     void ChangeLevelRewards_LF(int Val)
     {
@@ -926,6 +928,27 @@ public class InGameUIHandler : MonoBehaviour
     }
     public void OnTriggerCarEnter(int carNo, GameObject selecVeh)
     {
+        // carNo is 1-based; below 1 no car has been reached yet. An owned car becomes the one Play
+        // drives; a locked one shows its coin cost, its videos watched, and Share for car 2 only.
+        if (carNo < 1)
+        {
+            return;
+        }
+        selectedCarNo = carNo;
+        obj_SelectedVehicle = selecVeh;
+        bool isUnlocked = StaticVariables.strUnlockedVehicles[carNo - 1] == '1';
+        obj_Unlocked.SetActive(isUnlocked);
+        obj_Locked.SetActive(!isUnlocked);
+        if (isUnlocked)
+        {
+            StaticVariables.iSelectedCar = carNo - 1;
+        }
+        else
+        {
+            txt_BuyVal.text = "" + StaticVariables._BuyCost[carNo - 1];
+            txt_VideoVal.text = PlayerPrefs.GetInt("videoSeen_" + carNo) + "/" + StaticVariables._VideoCount[carNo - 1];
+            obj_ShareUnlockBtn.SetActive(carNo == 2);
+        }
     }
 
     public void OnTriggerCarExit()

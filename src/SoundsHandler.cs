@@ -124,7 +124,7 @@ public class SoundsHandler : MonoBehaviour
                 }
             case eEffectSoundSource.LevelFailResume:
                 {
-                    PlayLevelFail();
+                    PlayLevelFailResume();
                     break;
                 }
             case eEffectSoundSource.LevelComplete:

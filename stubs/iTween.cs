@@ -77,11 +77,11 @@ public class iTween : MonoBehaviour
         if (args["oncomplete"] is string method) target.SendMessage(method, args["oncompleteparams"]);
     }
 
-    // A tween starting on an object replaces the running one of the same kind.
+    // A tween starting on an object replaces the running one of the same kind; value tweens run side by side.
     void Begin()
     {
         running = true;
-        foreach (var other in GetComponents<iTween>()) if (other != this && other.kind == kind && other.running) other.Remove();
+        foreach (var other in GetComponents<iTween>()) if (other != this && other.kind == kind && kind != "value" && other.running) other.Remove();
         bool local = args["islocal"] is bool b && b;
         switch (kind)
         {

@@ -50,7 +50,7 @@ public abstract class GameTest : IDisposable
     protected static string Text(string name) { return Obj(name).GetComponent<Text>().text; }
     protected static T Get<T>(string name) where T : class { return Obj(name).GetComponent<T>(); }
 
-    protected static void Menu() { Run("wait 1.5"); }
+    protected static void Menu() { Run("wait 2"); }
     protected static void Garage() { Run("wait 1.5", "Menu OnBtnClick Btn_Play", "wait 1.5"); }
     protected static void Level(int level)
     {
