@@ -100,7 +100,7 @@ public static class Scenes
         ui.mg_TaskObj = Obj("mg_TaskObj", go, false);
         ui.Airtime_val = Obj("Airtime_val", go, false);
         ui.obj_PlusButton = Obj("obj_PlusButton", Obj("PlusButtonHolder", go));
-        ui.obj_PlusButton.transform.parent.gameObject.AddComponent<UIButtonClickAnimation>();
+        ui.obj_PlusButton.transform.parent.gameObject.AddComponent<UIButtonClickAnimation>().mf_EffectVal = 0.2f;
         ui._Player = Obj("MyChar", go);
         ui._Player.AddComponent<Animator>();
         ui.mg_Stars = Many("LevelStar", 3, go, false);

@@ -452,6 +452,8 @@ public class UpgradeManager : MonoBehaviour
 
             Check_Proprties();
         }
+        // Once the camera has arrived, the car left behind is hidden and the turntable turns again.
+        StartCoroutine(DisableVehicle(0.75f));
     }
 
     /// <summary>

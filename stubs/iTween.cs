@@ -110,10 +110,8 @@ public class iTween : MonoBehaviour
             case "rotate": transform.eulerAngles = value; break;
             case "shake":
                 // Shakes by the given amount, less and less, and ends where it started.
-                var start = transform.localScale - (args["shaken"] is Vector3 last ? last : Vector3.zero);
                 var shake = t >= 1f ? Vector3.zero : new Vector3(to.x * Random.Range(-1f, 1f), to.y * Random.Range(-1f, 1f), to.z * Random.Range(-1f, 1f)) * (1f - t);
-                args["shaken"] = shake;
-                transform.localScale = start + shake;
+                transform.localScale = from + shake;
                 break;
             default:
                 var target = args["onupdatetarget"] as GameObject ?? gameObject;

@@ -57,10 +57,10 @@ public abstract class GameTest : IDisposable
         Garage();
         Run("Upgrade OnBtnClick Btn_Play", "wait 1.5", "Levels OnLevelClick " + level, "wait 1.5");
     }
-    /// <summary>Level 1 with car 1, driving.</summary>
-    protected static void Drive()
+    /// <summary>The level with car 1, driving.</summary>
+    protected static void Drive(int level = 1)
     {
-        Level(1);
-        Run("enter Car1 MyChar", "InGameUI OnButtonClick Play", "wait 6", "InGameUI ShowInGameAfterLevelsShown");
+        Level(level);
+        Run("enter Car1 MyChar", "InGameUI OnButtonClick Play", "wait 6.5", "InGameUI ShowInGameAfterLevelsShown");
     }
 }

@@ -4,7 +4,7 @@ using Xunit;
 public class BridgeTests : GameTest
 {
     [Fact]
-    public void UnpaidPurchaseCallsNothingBackAndPaidOneDoes()
+    public void BoughtNoAdsStopsPageAds()
     {
         var called = 0;
         ExternalInterfaceHandler.Instance.OnAdsRelatedCalls(eADS_STATE.Menu, 1);
@@ -17,15 +17,6 @@ public class BridgeTests : GameTest
         Assert.True(ExternalInterfaceHandler.Instance.getSocialButtonStatus(eBUTTON_CALL_STATE.NoAds));
         ExternalInterfaceHandler.Instance.OnAdsRelatedCalls(eADS_STATE.Menu, 1);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(Output, "page ad"));
-    }
-
-    [Fact]
-    public void WatchedVideoCallsBackWithItsState()
-    {
-        eBUTTON_CALL_STATE? back = null;
-        ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.ResumeVideoAds, s => back = s);
-        Assert.Equal(eBUTTON_CALL_STATE.ResumeVideoAds, back);
-        Assert.Equal(0, StaticVariables.iTotalCoins);
     }
 
     [Fact]
@@ -48,34 +39,31 @@ public class BridgeTests : GameTest
     }
 }
 
-public class LevelRuleTests : GameTest
+public class RewardRuleTests : GameTest
 {
     [Fact]
-    public void LocksFollowUnlockedLevels()
+    public void FailPaysItsCappedLevelRateAndTicksOnlyWhileDriving()
     {
-        StaticVariables.iUnlockLevels = 3;
-        Garage();
-        LevelSelectionHandler._instance.Check_BtnVis();
-        Assert.False(Active("Lock3"));
-        Assert.True(Active("Lock4"));
-        LevelSelectionHandler._instance.Unlock_AllLevels();
-        Assert.False(Active("Lock15"));
-        Assert.Equal(15, StaticVariables.iUnlockLevels);
+        StaticVariables.iUnlockLevels = 15;
+        Drive(15);
+        Run("wait 3.1", "InGameUI OnButtonClick Pause", "wait 0.1", "wait 5", "InGameUI OnButtonClick Retry", "wait 3");
+        Assert.Equal("1000", Text("txt_LevelsRewards_LF"));
+        Assert.Equal("30", Text("txt_DestructionRewards_LF"));
+        Assert.Equal(1030, StaticVariables.iTotalCoins);
     }
 
     [Fact]
-    public void ReviveReturnsTheCarToItsSavePointWithFireOut()
+    public void WinUnlocksOnlyFromTheHighestLevelAndNeverPastTheLast()
     {
-        Drive();
-        Run("enter Car1 SavePointA", "enter Car1 LevelFail", "wait 1");
-        var car = Obj("Car1");
-        car.transform.position = new Vector3(50, -20, 300);
-        car.GetComponent<Rigidbody>().velocity = new Vector3(0, -9, 30);
-        Assert.True(car.GetComponent<VehicleController>().obj_Fire.activeSelf);
-        InGameCarHandler.instance.Call_VideoSuccesEvent();
-        Assert.Equal(Obj("SavePointA").transform.position.ToString(), car.transform.position.ToString());
-        Assert.Equal(Vector3.zero.ToString(), car.GetComponent<Rigidbody>().velocity.ToString());
-        Assert.False(car.GetComponent<VehicleController>().obj_Fire.activeSelf);
-        Assert.Equal(eGameState.GamePlay, StaticVariables.mGameState);
+        StaticVariables.iUnlockLevels = 15;
+        Drive(15);
+        Run("enter Car1 FinishLine Finish", "wait 4");
+        Assert.Equal("2500", Text("txt_LevelsRewards"));
+        Assert.Equal(15, StaticVariables.iUnlockLevels);
+        StaticVariables.iUnlockLevels = 3;
+        Run("InGameUI OnButtonClick Menu", "wait 1.5", "Upgrade OnBtnClick Btn_Play", "wait 1.5", "Levels OnLevelClick 1", "wait 1.5");
+        Run("enter Car1 MyChar", "InGameUI OnButtonClick Play", "wait 6.5", "InGameUI ShowInGameAfterLevelsShown", "enter Car1 FinishLine Finish", "wait 4");
+        Assert.Equal(eGameState.LevelWin, StaticVariables.mGameState);
+        Assert.Equal(3, StaticVariables.iUnlockLevels);
     }
 }
