@@ -24,9 +24,9 @@ public static class Host
         var p = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
         if (p.Length == 0 || p[0].StartsWith("#")) return;
         Console.WriteLine("> " + line.Trim());
-        if (p[0] == "wait" && p.Length == 2)
+        if (p[0] == "wait" && p.Length == 2 && float.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds))
         {
-            Loop.RunFor(float.Parse(p[1], CultureInfo.InvariantCulture));
+            Loop.RunFor(seconds);
             return;
         }
         bool meet = p.Length > 2 && (p[0] == "enter" || p[0] == "exit" || p[0] == "hit");

@@ -144,11 +144,14 @@ namespace UnityEngine
             }
             if (info == null) return null;
             var ps = info.GetParameters();
-            var values = new object[ps.Length];
-            for (int i = 0; i < ps.Length; i++)
-                values[i] = i >= args.Length ? ps[i].DefaultValue : Convert(args[i], ps[i].ParameterType);
-            try { return info.Invoke(target, values); }
-            catch (TargetInvocationException e) { Report(e.InnerException); return null; }
+            try
+            {
+                var values = new object[ps.Length];
+                for (int i = 0; i < ps.Length; i++)
+                    values[i] = i >= args.Length ? ps[i].DefaultValue : Convert(args[i], ps[i].ParameterType);
+                return info.Invoke(target, values);
+            }
+            catch (Exception e) { Report(e is TargetInvocationException t ? t.InnerException : e); return null; }
         }
 
         public static object Convert(object value, Type type)
