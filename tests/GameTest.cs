@@ -55,12 +55,21 @@ public abstract class GameTest : IDisposable
     protected static void Level(int level)
     {
         Garage();
+        Pick(level);
+    }
+    /// <summary>From the garage, through level selection into the level.</summary>
+    protected static void Pick(int level)
+    {
         Run("Upgrade OnBtnClick Btn_Play", "wait 1.5", "Levels OnLevelClick " + level, "wait 1.5");
     }
     /// <summary>The level with car 1, driving.</summary>
     protected static void Drive(int level = 1)
     {
         Level(level);
+        GetIn();
+    }
+    protected static void GetIn()
+    {
         Run("enter Car1 MyChar", "InGameUI OnButtonClick Play", "wait 6.5", "InGameUI ShowInGameAfterLevelsShown");
     }
 }

@@ -30,8 +30,9 @@ public class LevelTests : GameTest
         Drive();
         Run("enter Car1 JumpEntryCamera", "wait 1", "hit Car1 Ground", "InGameUI OnButtonClick Pause", "wait 0.1", "InGameUI OnButtonClick Retry", "wait 3");
         Assert.Equal("50", Text("txt_AirTimeRewards_LF"));
-        Run("InGameUI OnButtonClick Menu", "wait 1.5", "Upgrade OnBtnClick Btn_Play", "wait 1.5", "Levels OnLevelClick 1", "wait 1.5");
-        Run("enter Car1 MyChar", "InGameUI OnButtonClick Play", "wait 6.5", "InGameUI ShowInGameAfterLevelsShown");
+        Run("InGameUI OnButtonClick Menu", "wait 1.5");
+        Pick(1);
+        GetIn();
         Run("enter Car1 JumpEntryCamera", "wait 1", "hit Car1 Ground", "enter Car1 FinishLine Finish", "wait 4");
         Assert.Equal("100", Text("txt_AirTimeRewards"));
     }

@@ -61,8 +61,10 @@ public class RewardRuleTests : GameTest
         Assert.Equal("2500", Text("txt_LevelsRewards"));
         Assert.Equal(15, StaticVariables.iUnlockLevels);
         StaticVariables.iUnlockLevels = 3;
-        Run("InGameUI OnButtonClick Menu", "wait 1.5", "Upgrade OnBtnClick Btn_Play", "wait 1.5", "Levels OnLevelClick 1", "wait 1.5");
-        Run("enter Car1 MyChar", "InGameUI OnButtonClick Play", "wait 6.5", "InGameUI ShowInGameAfterLevelsShown", "enter Car1 FinishLine Finish", "wait 4");
+        Run("InGameUI OnButtonClick Menu", "wait 1.5");
+        Pick(1);
+        GetIn();
+        Run("enter Car1 FinishLine Finish", "wait 4");
         Assert.Equal(eGameState.LevelWin, StaticVariables.mGameState);
         Assert.Equal(3, StaticVariables.iUnlockLevels);
     }
