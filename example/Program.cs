@@ -46,7 +46,8 @@ public static class Host
             Show(go);
             return;
         }
-        foreach (var c in go.GetComponents<MonoBehaviour>())
+        // As Unity's event system: only enabled components of an active object get the click.
+        foreach (var c in go.GetComponents<MonoBehaviour>().Where(x => x.enabled && go.activeInHierarchy))
         {
             var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == p[1]);
             if (m == null) continue;

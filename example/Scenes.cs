@@ -141,7 +141,8 @@ public static class Scenes
         var car = Obj(name, parent, active, "Player");
         car.transform.position = new Vector3(number * 8, 0, 0);
         var vehicle = car.AddComponent<VehicleController>();
-        vehicle.iVehicleNo = number;
+        // The level's price list holds ten cars: only Car1..Car10 can be walked up to; the rest stay 0.
+        vehicle.iVehicleNo = number <= 10 ? number : 0;
         vehicle._cameraVal = Values(7);
         vehicle._carDOOR = Obj("Door", car, false);
         vehicle._carOpenPos = Obj("OpenPos", car).transform;

@@ -36,6 +36,8 @@ public class iTween : MonoBehaviour
 
     static void Launch(GameObject target, Hashtable args, string kind)
     {
+        // A shake asked for while one runs on the object is dropped, so the scale ends where it started.
+        if (kind == "shake" && System.Array.Exists(target.GetComponents<iTween>(), t => t.kind == "shake" && !t.stopped)) return;
         var tween = target.AddComponent<iTween>();
         tween.kind = kind;
         tween.args = args;
