@@ -125,6 +125,9 @@ public static class Scenes
         lights.waitDelay = 0.5f;
         lights.startDelay = 1f;
         Obj("Bulb", lights.gameObject);
+        var lamp = Obj("Lamp").AddComponent<LightsBlink>();
+        lamp.gameObject.AddComponent<Renderer>();
+        lamp.waitDelay = 0.5f;
         Obj("Windmill").AddComponent<RotateObject>().RoteationSpeed = 90;
 
         var intro = Obj("Intro").AddComponent<IntroScript>();

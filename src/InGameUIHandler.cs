@@ -645,6 +645,7 @@ public class InGameUIHandler : MonoBehaviour
         iTween.ScaleTo(mg_DbleRewardObj.gameObject, iTween.Hash("y", 0, "time", 0.01f, "easetype", iTween.EaseType.spring));
         StartCoroutine("ShowLCPage", 0.1f);
         _bDbleRewardSuccess = true;
+        _2XButton.SetActive(false);
 
         // Each field is doubled by adding it to itself, so 235 becomes 470.
         airtimeRewards += airtimeRewards;

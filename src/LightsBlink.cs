@@ -32,8 +32,12 @@ public class LightsBlink : MonoBehaviour {
     }
     void BlinkLight()
     {
-        // Because on starts false, the first toggle hides the target.
-        _target.SetActive(on);
+        // Because on starts false, the first toggle hides the target. An object without children
+        // hides its renderer instead, since an inactive object gets no Update to turn it back on.
+        if (_target == gameObject)
+            GetComponent<Renderer>().enabled = on;
+        else
+            _target.SetActive(on);
         on = !on;
     }
 }

@@ -19,8 +19,8 @@ public class PopUpAnimationHandler : MonoBehaviour
         }
         foreach (GameObject Collection in obj_ScalingButtons)
         {
-            // Only the x scale is tweened back later, so y stays 1 and z stays 0.
-            Collection.transform.localScale = new Vector3(0, 1.0f, 0);
+            // Only the x scale is tweened back later, so y and z stay 1.
+            Collection.transform.localScale = new Vector3(0, 1.0f, 1.0f);
         }
 
         yield return new WaitForSeconds(delay);

@@ -44,9 +44,10 @@ public class SoundsHandler : MonoBehaviour
             StaticVariables.iSoundStatus = 1;
         }
         // iSoundStatus is 0 or 1, so this mutes or unmutes effects, music and the global listener
-        // together.
+        // together. Music comes back at its cap for the current track.
         _EffectsSoundssource.volume = (float)StaticVariables.iSoundStatus;
-        updateVolumeItween((float)StaticVariables.iSoundStatus);
+        BGVolume = Mathf.Min(StaticVariables.iSoundStatus, mState == eBGSoundSource.GamePlay ? 0.25f : 0.5f);
+        updateVolumeItween(BGVolume);
         AudioListener.volume = (float)StaticVariables.iSoundStatus;
     }
 

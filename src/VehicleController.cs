@@ -19,6 +19,7 @@ public class VehicleController : MonoBehaviour
 	RCC_CarControllerV3 _scr;
 	public int iVehicleNo;
 	bool isSpeedChanged;
+	bool isSpeedChangedBeforeCircle;
 	/// <summary>
 	/// The trigger handlers index entries 0 to 6, so this array needs at least seven elements.
 	/// </summary>
@@ -82,6 +83,7 @@ public class VehicleController : MonoBehaviour
 			_camScript.UpdateCameraDistanceVal (_cameraVal [1]._fDistance);
 			_camScript.UpdateCameraHeightVal (_cameraVal [1]._fHeight);
 			_camScript.ChangeModeOfCamera(CameraSmoothFollow.eCameraMode.RotationCamera);
+			isSpeedChangedBeforeCircle = isSpeedChanged;
 			isSpeedChanged = true;
 			GetComponent<RCC_CarControllerV3> ().maxspeed = 500;
 			GetComponent<RCC_CarControllerV3> ().minEngineRPM *= 2f;
@@ -91,12 +93,12 @@ public class VehicleController : MonoBehaviour
 			_camScript.ChangeModeOfCamera(CameraSmoothFollow.eCameraMode.MoveCamera);
 			_camScript.UpdateCameraDistanceVal (_cameraVal [1]._fDistance);
 			_camScript.UpdateCameraHeightVal (_cameraVal [1]._fHeight);
-			isSpeedChanged = true;
+			isSpeedChanged = isSpeedChangedBeforeCircle;
 			GetComponent<RCC_CarControllerV3> ().maxspeed = 300;
 			GetComponent<RCC_CarControllerV3> ().minEngineRPM /= 2f;
 			GetComponent<RCC_CarControllerV3> ().maxEngineRPM /= 2f;
-			// Halving undoes one doubling from CircelEntry. The pair only balances if each exit
-			// follows one entry.
+			// Halving undoes one doubling from CircelEntry, and the flag goes back to what it was
+			// before it. The pair only balances if each exit follows one entry.
 			GetComponent<RCC_CarControllerV3> ().engineTorque /= 2f;
 		} else if (_col.name.Contains ("JumpEntryCamera")) {
 			_camScript.UpdateCameraDistanceVal (_cameraVal [2]._fDistance + 10f);
@@ -295,6 +297,7 @@ public class VehicleController : MonoBehaviour
 	public void AirTimeStart ()
 	{
 		InGameUIHandler.Instance.EnableAirTime ();
+		Val = 0;
 		isStartAirtime = true;
 	}
 

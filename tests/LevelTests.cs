@@ -146,6 +146,9 @@ public class LevelTests : GameTest
         Assert.NotNull(Get<iTween>("Airtime_val"));
         Run("hit Car1 Ground", "wait 0.1");
         Assert.Null(Get<iTween>("Airtime_val"));
+        Run("enter Car1 CircelEntry", "enter Car1 CircelExit", "enter Car1 JumpEntryCamera", "wait 0.04", "hit Car1 Ramp", "wait 0.1");
+        Assert.Equal(3000, Car1.engineTorque);
+        Assert.NotNull(Get<iTween>("Airtime_val"));
     }
 
     [Fact]
@@ -175,6 +178,7 @@ public class LevelTests : GameTest
         Assert.Equal(reward, NativePlatform.LastScore);
         Run("InGameUI OnButtonClick 2X", "wait 3");
         Assert.Equal(2 * reward, StaticVariables.iTotalCoins);
+        Assert.False(Active("_2XButton"));
         Assert.Equal(2, StaticVariables.iUnlockLevels);
         Run("InGameUI OnButtonClick Play", "wait 1.5");
         Assert.NotNull(Obj("Upgrade"));
@@ -232,14 +236,17 @@ public class LevelTests : GameTest
     {
         Level(1);
         float turned = Obj("Windmill").transform.eulerAngles.y;
-        bool seenOff = false, seenOn = false;
+        bool seenOff = false, seenOn = false, lampOff = false, lampOn = false;
         for (int i = 0; i < 20; i++)
         {
             Run("wait 0.1");
             seenOn |= Active("Bulb");
             seenOff |= !Active("Bulb");
+            lampOn |= Active("Lamp") && Get<Renderer>("Lamp").enabled;
+            lampOff |= !Get<Renderer>("Lamp").enabled;
         }
         Assert.True(seenOn && seenOff);
+        Assert.True(lampOff && lampOn);
         Assert.NotEqual(turned, Obj("Windmill").transform.eulerAngles.y);
         Run("enter Finish Car1");
         Assert.False(Get<UnityEngine.Camera>("GameCamera").enabled);
@@ -252,6 +259,7 @@ public class LevelTests : GameTest
         Assert.Equal(1f, Obj("PlusButtonHolder").transform.localScale.x);
         Assert.Equal(1f, Get<CanvasGroup>("obj_FreeCash_BG").alpha);
         Assert.Equal(1f, Obj("obj_FreeCash_Button").transform.localScale.x);
+        Assert.Equal(1f, Obj("obj_FreeCash_Button").transform.localScale.z);
         Assert.Equal(eGameState.FreeCash, StaticVariables.mGameState);
     }
 }

@@ -67,6 +67,7 @@ namespace UnityEngine
     public class Texture : Object { }
     public class Sprite : Object { }
     public class Material : Object { public Texture mainTexture; }
+    public class Renderer : Component { public bool enabled = true; }
 
     public class Animator : Behaviour
     {
