@@ -610,7 +610,7 @@ public class InGameUIHandler : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
-        iTween.ScaleTo(mg_DbleRewardObj.gameObject, iTween.Hash("y", 1, "time", 0.5f, "easetype", iTween.EaseType.spring));
+        iTween.ScaleTo(mg_DbleRewardObj, iTween.Hash("y", 1, "time", 0.5f, "easetype", iTween.EaseType.spring));
         levelRewards = 100;
         if (StaticVariables.mMode == eMODE.Levels)
         {
@@ -631,7 +631,7 @@ public class InGameUIHandler : MonoBehaviour
 
     public void OnSkip()
     {
-        iTween.ScaleTo(mg_DbleRewardObj.gameObject, iTween.Hash("y", 0, "time", 0.01f, "easetype", iTween.EaseType.spring));
+        iTween.ScaleTo(mg_DbleRewardObj, iTween.Hash("y", 0, "time", 0.01f, "easetype", iTween.EaseType.spring));
         // Starting the coroutine by name lets it pass its delay through the string overload.
         StartCoroutine("ShowLCPage",0.1f);
     }
@@ -642,7 +642,7 @@ public class InGameUIHandler : MonoBehaviour
     /// </summary>
     public void DbleRewardSuccess()
     {
-        iTween.ScaleTo(mg_DbleRewardObj.gameObject, iTween.Hash("y", 0, "time", 0.01f, "easetype", iTween.EaseType.spring));
+        iTween.ScaleTo(mg_DbleRewardObj, iTween.Hash("y", 0, "time", 0.01f, "easetype", iTween.EaseType.spring));
         StartCoroutine("ShowLCPage", 0.1f);
         _bDbleRewardSuccess = true;
         _2XButton.SetActive(false);
@@ -739,13 +739,13 @@ public class InGameUIHandler : MonoBehaviour
     public void ShowRevive()
     {
         // This shows the revive panel by scaling Y to 1 and reports the resume-page ad event.
-        iTween.ScaleTo(mg_ReviveObj.gameObject, iTween.Hash("y", 1, "time", 0.01f, "easetype", iTween.EaseType.spring));
+        iTween.ScaleTo(mg_ReviveObj, iTween.Hash("y", 1, "time", 0.01f, "easetype", iTween.EaseType.spring));
         ExternalInterfaceHandler.Instance.OnAdsRelatedCalls(eADS_STATE.ResumePage, StaticVariables.iCurrentLevel);
     }
 
     public void OnReviveSkip()
     {
-        iTween.ScaleTo(mg_ReviveObj.gameObject, iTween.Hash("y", 0, "time", 0.01f, "easetype", iTween.EaseType.spring));
+        iTween.ScaleTo(mg_ReviveObj, iTween.Hash("y", 0, "time", 0.01f, "easetype", iTween.EaseType.spring));
         StartCoroutine("ShowLFPage", 0.1f);
     }
 
@@ -760,7 +760,7 @@ public class InGameUIHandler : MonoBehaviour
     /// </summary>
     void OnResumeVideoSuccess(eBUTTON_CALL_STATE mState)
     {
-        iTween.ScaleTo(mg_ReviveObj.gameObject, iTween.Hash("y", 0, "time", 0.01f, "easetype", iTween.EaseType.spring));
+        iTween.ScaleTo(mg_ReviveObj, iTween.Hash("y", 0, "time", 0.01f, "easetype", iTween.EaseType.spring));
         InGameCarHandler.instance.Call_VideoSuccesEvent();
     }
 

@@ -185,9 +185,9 @@ public class MenuHandler : MonoBehaviour {
 	public void Enable_UIObj(int ID){		
 		for (int i = 0; i < mg_UIObjs.Length; i++) {
 			mg_UIObjs[i].GetComponent<PageAnimHandler>().Call_TweenOut();
-			mg_UIObjs[i].gameObject.transform.localScale = Vector3.zero;
+			mg_UIObjs[i].transform.localScale = Vector3.zero;
 		}
-		mg_UIObjs [ID].gameObject.transform.localScale = Vector3.one;
+		mg_UIObjs [ID].transform.localScale = Vector3.one;
 		mg_UIObjs [ID].GetComponent<PageAnimHandler> ().Call_TweenIn ();
 	}
 }

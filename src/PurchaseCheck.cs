@@ -15,19 +15,19 @@ public class PurchaseCheck : MonoBehaviour {
 		
 		switch (_str) {
 		case "Btn_NoAds":
-			ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.NoAds , new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+			ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.NoAds , OnInAppReturn);
 			break;
 		case "Btn_UnlockAllLevels":
-			ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllLevels , new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+			ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllLevels , OnInAppReturn);
 			
 			break;
 		case "Btn_UnlockAllUpgrades":
-			ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllUpgrades , new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+			ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllUpgrades , OnInAppReturn);
 			
 			break;
 			
 		case "Btn_UnlockAll":
-			ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllLevelsAndUpgrades , new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+			ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllLevelsAndUpgrades , OnInAppReturn);
 			
 			break;
 		}

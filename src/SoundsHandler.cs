@@ -45,15 +45,15 @@ public class SoundsHandler : MonoBehaviour
         }
         // iSoundStatus is 0 or 1, so this mutes or unmutes effects, music and the global listener
         // together. Music comes back at its cap for the current track.
-        _EffectsSoundssource.volume = (float)StaticVariables.iSoundStatus;
+        _EffectsSoundssource.volume = StaticVariables.iSoundStatus;
         BGVolume = Mathf.Min(StaticVariables.iSoundStatus, mState == eBGSoundSource.GamePlay ? 0.25f : 0.5f);
         updateVolumeItween(BGVolume);
-        AudioListener.volume = (float)StaticVariables.iSoundStatus;
+        AudioListener.volume = StaticVariables.iSoundStatus;
     }
 
     void SetSoundOnAwake()
     {
-        _EffectsSoundssource.volume = (float)StaticVariables.iSoundStatus;
+        _EffectsSoundssource.volume = StaticVariables.iSoundStatus;
         // Music is capped at 0.5 when sound is on and is 0 when it is off.
         BGVolume = Mathf.Min(StaticVariables.iSoundStatus, 0.5f);
         updateVolumeItween(BGVolume);

@@ -22,7 +22,7 @@ public class TriggerForFinishCamera : MonoBehaviour
         if (_col.gameObject.CompareTag("Player") && bChangeCameraPoint)
         {
             cam_gameCamera.enabled = false;
-             mg_finishCamera.transform.GetChild(0).transform.gameObject.SetActive(true);
+             mg_finishCamera.transform.GetChild(0).gameObject.SetActive(true);
         }
     }
 

@@ -178,7 +178,7 @@ public class VehicleController : MonoBehaviour
 				// Finish objects that carry TriggerForFinishCamera skip the effect animation here.
 				if (_col.gameObject.GetComponent<TriggerForFinishCamera>() == null) {
 					if (script_finishCam == null) {
-						script_finishCam = GameObject.FindGameObjectWithTag ("FinishCam").gameObject.GetComponent<FinishCameraHandler> ();
+						script_finishCam = GameObject.FindGameObjectWithTag ("FinishCam").GetComponent<FinishCameraHandler> ();
 					}
 					StartCoroutine (script_finishCam.PlayEffectAnimation ());
 				}
@@ -247,7 +247,7 @@ public class VehicleController : MonoBehaviour
 		}
 		if (_obj.gameObject.tag == "Finish") {
 			if (script_finishCam == null) {
-				script_finishCam = GameObject.FindGameObjectWithTag ("FinishCam").gameObject.GetComponent<FinishCameraHandler> ();
+				script_finishCam = GameObject.FindGameObjectWithTag ("FinishCam").GetComponent<FinishCameraHandler> ();
 			}
 			StartCoroutine (script_finishCam.PlayEffectAnimation ());
 			StaticVariables.mGameState = eGameState.None;
