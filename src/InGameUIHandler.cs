@@ -488,11 +488,10 @@ public class InGameUIHandler : MonoBehaviour
     private void SetUnlockButtonVisibility()
     {
         //if Vehicle Unlocked
-        bool vechiclesUnlocked = false;
         // The vehicle unlock button hides only when every flag matches the fully unlocked
         // reference string. Levels count as fully unlocked when iUnlockLevels equals iTotalLevels.
-        vechiclesUnlocked = StaticVariables.strUnlockedVehicles == StaticVariables.strUnlockedVehiclesRef;
-        if (vechiclesUnlocked)
+        bool vehiclesUnlocked = StaticVariables.strUnlockedVehicles == StaticVariables.strUnlockedVehiclesRef;
+        if (vehiclesUnlocked)
         {
             btn_UnlockVehicles_VS.SetActive(false);
             btn_UnlockVehicles_LC.SetActive(false);
@@ -1167,8 +1166,7 @@ public class InGameUIHandler : MonoBehaviour
     /// </summary>
     public void DisableAirTime()
     {
-        iTween Htween = Airtime_val.GetComponent<iTween>();
-        Destroy(Htween);
+        Destroy(Airtime_val.GetComponent<iTween>());
     }
     public void UpdateAirTime(float val)
     {

@@ -31,7 +31,7 @@ public static class StaticVariables
         }
         get
         {
-            return (PlayerPrefs.GetInt(str_TotalCoins, 00));
+            return (PlayerPrefs.GetInt(str_TotalCoins, 0));
         }
     }
 
@@ -43,7 +43,7 @@ public static class StaticVariables
         }
         get
         {
-            return (PlayerPrefs.GetInt("Attempts", 00));
+            return (PlayerPrefs.GetInt("Attempts", 0));
         }
     }
 
@@ -119,7 +119,7 @@ public static class StaticVariables
         }
         get
         {
-            return (PlayerPrefs.GetInt(SelectedVehicle, 00));
+            return (PlayerPrefs.GetInt(SelectedVehicle, 0));
         }
     }
     public static string SelectedVehicle = "SelectedVehicleA";

@@ -10,10 +10,6 @@ public class UpdateCoinCount : MonoBehaviour
 	/// </summary>
 	int currentCoinVal = -1;
 
-	public UpdateCoinCount ()
-	{
-	}
-
 	void OnAwake ()
 	{
 		currentCoinVal = StaticVariables.iTotalCoins;

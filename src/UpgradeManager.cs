@@ -112,7 +112,7 @@ public class UpgradeManager : MonoBehaviour
 
         if (StaticVariables.strUnlockedVehicles != StaticVariables.strUnlockedVehiclesRef)
         {
-            AudioListener.volume = StaticVariables.iSoundStatus; ;
+            AudioListener.volume = StaticVariables.iSoundStatus;
         }
 
         if (SoundsHandler.Instance)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Security.Permissions;
 
 [System.Serializable]
 public class CameraValues
@@ -258,7 +257,7 @@ public class VehicleController : MonoBehaviour
 			if (obj_Fire) {
 				obj_Fire.SetActive (true);
 			}
-			GameObject tempGO = Instantiate (obj_CollisionEffect, _obj.contacts [0].point, Quaternion.identity);
+			Instantiate (obj_CollisionEffect, _obj.contacts [0].point, Quaternion.identity);
 			Rigidbody tempRigid;
 			if (_obj.gameObject.GetComponent<Rigidbody> () == null) {
 				tempRigid = _obj.gameObject.AddComponent<Rigidbody> ();
