@@ -17,10 +17,10 @@ public class PopUpAnimationHandler : MonoBehaviour
         {
             canvas_BG.alpha = 0;
         }
-        foreach (GameObject Collection in obj_ScalingButtons)
+        foreach (GameObject button in obj_ScalingButtons)
         {
             // Only the x scale is tweened back later, so y and z stay 1.
-            Collection.transform.localScale = new Vector3(0, 1.0f, 1.0f);
+            button.transform.localScale = new Vector3(0, 1.0f, 1.0f);
         }
 
         yield return new WaitForSeconds(delay);
@@ -31,9 +31,9 @@ public class PopUpAnimationHandler : MonoBehaviour
         }
 
         yield return new WaitForSeconds(0.15f);
-        foreach (GameObject Collection in obj_ScalingButtons)
+        foreach (GameObject button in obj_ScalingButtons)
         {
-            iTween.ScaleTo(Collection, iTween.Hash("x", 1, "easetype", iTween.EaseType.easeOutQuint, "time", 0.5f, "islocal", true));
+            iTween.ScaleTo(button, iTween.Hash("x", 1, "easetype", iTween.EaseType.easeOutQuint, "time", 0.5f, "islocal", true));
             yield return new WaitForSeconds(0.15f);
         }
         yield return new WaitForSeconds(0.15f);

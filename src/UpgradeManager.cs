@@ -66,10 +66,9 @@ public class UpgradeManager : MonoBehaviour
     public GameObject UpgradeCam, HandSymbol;
     bool is_Next, is_Prev;
     /// <summary>
-    /// Count closes of the unlock-all popups. TwoTimesForLevels counts the vehicles popup and
-    /// TwoTimesForUpgrades counts the levels popup.
+    /// Count closes of the unlock-all popups: upgrades (vehicles) and levels.
     /// </summary>
-    public static int TwoTimesForLevels, TwoTimesForUpgrades;
+    public static int TwoTimesForUpgrades, TwoTimesForLevels;
     [Header("Extra Popups")]
     public GameObject mg_UAVehicles;
     public GameObject mg_UALevels;
@@ -348,30 +347,30 @@ public class UpgradeManager : MonoBehaviour
                 ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinVideoAds, null);
                 break;
             case "Btn_CloseUnlockVehicles":
-                TwoTimesForLevels++;
-                print("TwoTimesForLevels==================" + TwoTimesForLevels);
+                TwoTimesForUpgrades++;
+                print("TwoTimesForUpgrades==================" + TwoTimesForUpgrades);
                 Call_UnlockAllVehiclesPage(false);
                 // Every second close of the vehicles popup triggers an interstitial request, then
                 // the count restarts.
-                if (TwoTimesForLevels == 2)
-                {
-                    print("FOR TWO TIMES");
-                    Btm_AdmobManager.needAutoInterstitial = AdsPageType.upgradeOrLevelSelection;
-                    ExternalInterfaceHandler.Instance.OnAdsRelatedCalls(eADS_STATE.Upgrades, StaticVariables.iCurrentLevel);
-                    TwoTimesForLevels = 0;
-                }
-                break;
-            case "Btn_CloseUnlockLevels":
-                TwoTimesForUpgrades++;
-                print("TwoTimesForUpgrades==================" + TwoTimesForUpgrades);
-                Call_UnlockAllLevelsPage(false);
-                // Same rule for the levels popup, using its own counter.
                 if (TwoTimesForUpgrades == 2)
                 {
                     print("FOR TWO TIMES");
                     Btm_AdmobManager.needAutoInterstitial = AdsPageType.upgradeOrLevelSelection;
                     ExternalInterfaceHandler.Instance.OnAdsRelatedCalls(eADS_STATE.Upgrades, StaticVariables.iCurrentLevel);
                     TwoTimesForUpgrades = 0;
+                }
+                break;
+            case "Btn_CloseUnlockLevels":
+                TwoTimesForLevels++;
+                print("TwoTimesForLevels==================" + TwoTimesForLevels);
+                Call_UnlockAllLevelsPage(false);
+                // Same rule for the levels popup, using its own counter.
+                if (TwoTimesForLevels == 2)
+                {
+                    print("FOR TWO TIMES");
+                    Btm_AdmobManager.needAutoInterstitial = AdsPageType.upgradeOrLevelSelection;
+                    ExternalInterfaceHandler.Instance.OnAdsRelatedCalls(eADS_STATE.Upgrades, StaticVariables.iCurrentLevel);
+                    TwoTimesForLevels = 0;
                 }
                 break;
             default:

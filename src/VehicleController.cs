@@ -35,7 +35,7 @@ public class VehicleController : MonoBehaviour
 
 	[HideInInspector]
 	public  float damageVal;
-	float Val;
+	float airTimeVal;
 	bool isStartAirtime;
 	float timerVal;
 	bool isCheckForLevelComplete;
@@ -282,7 +282,7 @@ public class VehicleController : MonoBehaviour
 
 		// Landing ends airtime only once more than 0.1 s has accumulated, so a touch right at
 		// takeoff does not end it.
-		if (Val > 0.1f && isStartAirtime) {
+		if (airTimeVal > 0.1f && isStartAirtime) {
 			isStartAirtime = false;
 			InGameUIHandler.Instance.DisableAirTime ();
 		}else if(CheckForCollisionSounds){
@@ -296,7 +296,7 @@ public class VehicleController : MonoBehaviour
 	public void AirTimeStart ()
 	{
 		InGameUIHandler.Instance.EnableAirTime ();
-		Val = 0;
+		airTimeVal = 0;
 		isStartAirtime = true;
 	}
 
@@ -307,8 +307,8 @@ public class VehicleController : MonoBehaviour
 			return;
 		}
 		if (isStartAirtime) {
-			Val += Time.deltaTime;
-			InGameUIHandler.Instance.UpdateAirTime (Val);
+			airTimeVal += Time.deltaTime;
+			InGameUIHandler.Instance.UpdateAirTime (airTimeVal);
 		}
 		if (isCheckForLevelComplete) {
 			timerVal += Time.deltaTime;
